@@ -589,35 +589,7 @@ namespace L_Note
                 MASTER_REF.ShowDialog();
                 try
                 {
-                    this.comboBoxTAG.DataSource = null;
-                    using (var con = new SQLiteConnection("Data Source=" + db_file))
-                    {
-                        string strNext = null;
-                        List<TagList> TagAll = new List<TagList>();
-                        con.Open();
-                        SQLiteCommand cmd0 = con.CreateCommand();
-                        cmd0.CommandText = "SELECT A07_TAG_NO,A07_NAME,A07_CLOSE_DATE FROM m_tag;";
-                        using (SQLiteDataReader reader0 = cmd0.ExecuteReader())
-                        {
-                            while (reader0.Read())
-                            {
-                                strNext = reader0["A07_CLOSE_DATE"].ToString();
-                                if (strNext.Length == 0)
-                                {
-                                    TagAll.Add(new TagList(long.Parse(reader0["A07_TAG_NO"].ToString()), reader0["A07_NAME"].ToString()));
-                                }
-                                else if (DateTime.Parse(strNext) > DateTime.Now)
-                                {
-                                    TagAll.Add(new TagList(long.Parse(reader0["A07_TAG_NO"].ToString()), reader0["A07_NAME"].ToString()));
-                                }
-                            }
-                            this.comboBoxTAG.DataSource = TagAll;
-                            this.comboBoxTAG.ValueMember = "TagNo";
-                            this.comboBoxTAG.DisplayMember = "TagName";
-                            this.comboBoxTAG.SelectedIndex = -1;
-                        }
-                        con.Close();
-                    }
+                    TagListDisp();
 
                 }
                 catch (Exception e0)
@@ -629,6 +601,40 @@ namespace L_Note
                 MessageBox.Show("権限がありません", "マスタメンテ", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             sw_Bra = 0;
+        }
+
+        // タグ一覧（終了日を過ぎたタグを除く）
+        private void TagListDisp()
+        {
+            this.comboBoxTAG.DataSource = null;
+            using (var con = new SQLiteConnection("Data Source=" + db_file))
+            {
+                string strNext = null;
+                List<TagList> TagAll = new List<TagList>();
+                con.Open();
+                SQLiteCommand cmd0 = con.CreateCommand();
+                cmd0.CommandText = "SELECT A07_TAG_NO,A07_NAME,A07_CLOSE_DATE FROM m_tag;";
+                using (SQLiteDataReader reader0 = cmd0.ExecuteReader())
+                {
+                    while (reader0.Read())
+                    {
+                        strNext = reader0["A07_CLOSE_DATE"].ToString();
+                        if (strNext.Length == 0)
+                        {
+                            TagAll.Add(new TagList(long.Parse(reader0["A07_TAG_NO"].ToString()), reader0["A07_NAME"].ToString()));
+                        }
+                        else if (DateTime.Parse(strNext) > DateTime.Now)
+                        {
+                            TagAll.Add(new TagList(long.Parse(reader0["A07_TAG_NO"].ToString()), reader0["A07_NAME"].ToString()));
+                        }
+                    }
+                    this.comboBoxTAG.DataSource = TagAll;
+                    this.comboBoxTAG.ValueMember = "TagNo";
+                    this.comboBoxTAG.DisplayMember = "TagName";
+                    this.comboBoxTAG.SelectedIndex = -1;
+                }
+                con.Close();
+            }
         }
     }
 }
