@@ -159,7 +159,7 @@ namespace L_Note
             {
                 while (true)
                 {
-                    xstr = Xholder.IndexOf("\\", xstr + 1);
+                    xstr = Xholder.IndexOf(Path.DirectorySeparatorChar, xstr + 1);
                     if (xstr == -1)
                     {
                         break;
@@ -377,15 +377,15 @@ namespace L_Note
                         // コピー先のフォルダーにファイルがあるかチェック
                         if (wSrcHolder.Substring(0, strKey_Path.Length) != strKey_Path)
                         {
-                            wFname = wSrcHolder.Split('\\').Last();
-                            File.Copy(wSrcHolder, strKey_Path + "\\" + wFname, true);
+                            wFname = wSrcHolder.Split(Path.DirectorySeparatorChar).Last();
+                            File.Copy(wSrcHolder, strKey_Path + Path.DirectorySeparatorChar + wFname, true);
                         }
                     }
                     else
                     {
                         // コピー先のフォルダにファイルがありそうな場合
-                        wFname = wSrcHolder.Split('\\').Last();
-                        File.Copy(wSrcHolder, strKey_Path + "\\" + wFname, true);
+                        wFname = wSrcHolder.Split(Path.DirectorySeparatorChar).Last();
+                        File.Copy(wSrcHolder, strKey_Path + Path.DirectorySeparatorChar + wFname, true);
                     }
                 }
             }
