@@ -59,6 +59,18 @@ namespace L_Note.Tests
             return main;
         }
 
+        /// <summary>Runs one SQL statement on the program's database and returns the first value.</summary>
+        public static object Sql(string sql)
+        {
+            using (var con = new System.Data.SQLite.SQLiteConnection("Data Source=" + Program.DbFile()))
+            {
+                con.Open();
+                var cmd = con.CreateCommand();
+                cmd.CommandText = sql;
+                return cmd.ExecuteScalar();
+            }
+        }
+
         public static T Get<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, All).GetValue(o);
@@ -114,7 +126,13 @@ namespace L_Note.Tests
 
         public static void Press(Form f, DialogResult result)
         {
-            f.Controls.OfType<Button>().First(b => b.DialogResult == result).PerformClick();
+            Button(f, result).PerformClick();
+        }
+
+        // Mono's message boxes leave DialogResult unset on some buttons; their text names the result.
+        private static Button Button(Form f, DialogResult result)
+        {
+            return f.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == result || b.Text == result.ToString());
         }
 
         private void Tick(object sender, EventArgs e)
@@ -131,7 +149,7 @@ namespace L_Note.Tests
 
         private static void Default(Form f)
         {
-            if (f.Controls.OfType<Button>().Any(b => b.DialogResult == DialogResult.OK)) { Press(f, DialogResult.OK); }
+            if (Button(f, DialogResult.OK) != null) { Press(f, DialogResult.OK); }
             else { f.Close(); }
         }
 
