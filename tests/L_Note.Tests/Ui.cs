@@ -42,6 +42,18 @@ namespace L_Note.Tests
             if (error != null) { throw new Exception(error.Message, error); }
         }
 
+        /// <summary>Run, logged in as user (password = user ID), with the main form shown and a Dialogs answering.</summary>
+        public static void RunMain(string user, Action<FormMain, Dialogs, string> body)
+        {
+            Run(dir =>
+            {
+                using (var d = new Dialogs())
+                {
+                    body(Login(user, user, d), d, dir);
+                }
+            });
+        }
+
         /// <summary>Logs in through FormLogin and shows the main form; null when the login is refused.</summary>
         public static FormMain Login(string id, string password, Dialogs dialogs)
         {
