@@ -237,4 +237,3 @@ namespace L_Note.Tests
         }
     }
 }
-
