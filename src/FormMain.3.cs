@@ -483,6 +483,7 @@ namespace L_Note
 
             //再起動
             Application.Restart();
+            return;
 
             if (DispRecod(1))
             {
