@@ -11,41 +11,33 @@ namespace L_Note.Tests
         [Fact]
         public void EditorHandsTypedTextBackToContent()
         {
-            Ui.Run(dir =>
+            Ui.RunMain("admin", (main, d, dir) =>
             {
-                using (var d = new Dialogs())
+                Ui.Get<TextBox>(main, "textBoxSUBJECT").Text = "件名";
+                Ui.Get<RichTextBox>(main, "richTextBoxCONTENT").Text = "一行目";
+                string title = null;
+                d.Then(f =>
                 {
-                    FormMain main = Ui.Login("admin", "admin", d);
-                    Ui.Get<TextBox>(main, "textBoxSUBJECT").Text = "件名";
-                    Ui.Get<RichTextBox>(main, "richTextBoxCONTENT").Text = "一行目";
-                    string title = null;
-                    d.Then(f =>
-                    {
-                        title = f.Text;
-                        f.Controls.OfType<RichTextBox>().Single().AppendText("\n二行目");
-                        f.Close();
-                    });
-                    Ui.Call(main, "richTextBoxCONTENT_DoubleClick", null, EventArgs.Empty);
-                    Assert.Equal("件名", title);
-                    Assert.Equal("一行目\n二行目", Ui.Get<RichTextBox>(main, "richTextBoxCONTENT").Text);
-                }
+                    title = f.Text;
+                    f.Controls.OfType<RichTextBox>().Single().AppendText("\n二行目");
+                    f.Close();
+                });
+                Ui.Call(main, "richTextBoxCONTENT_DoubleClick", null, EventArgs.Empty);
+                Assert.Equal("件名", title);
+                Assert.Equal("一行目\n二行目", Ui.Get<RichTextBox>(main, "richTextBoxCONTENT").Text);
             });
         }
 
         [Fact]
         public void LicenseShowsNameAndVersionAndCloses()
         {
-            Ui.Run(dir =>
+            Ui.RunMain("admin", (main, d, dir) =>
             {
-                using (var d = new Dialogs())
-                {
-                    FormMain main = Ui.Login("admin", "admin", d);
-                    string text = null;
-                    d.Then(f => { text = f.Controls.OfType<Label>().Single().Text; Dialogs.Press(f, DialogResult.OK); });
-                    Ui.Call(main, "ライセンスToolStripMenuItem_Click", null, EventArgs.Empty);
-                    Assert.StartsWith("L_Note  バージョン 1.0.0", text);
-                    Assert.Contains("Copyright", text);
-                }
+                string text = null;
+                d.Then(f => { text = f.Controls.OfType<Label>().Single().Text; Dialogs.Press(f, DialogResult.OK); });
+                Ui.Call(main, "ライセンスToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.StartsWith("L_Note  バージョン 1.0.0", text);
+                Assert.Contains("Copyright", text);
             });
         }
 
