@@ -521,26 +521,7 @@ namespace L_Note
                             }
                         }
 
-                        List<JishaList> JishaAll = new List<JishaList>();
-                        cmd0.CommandText = "SELECT A03_COMPANY,A03_BRANCH,A03_NAME FROM m_jisha WHERE A03_BRANCH = '00';";
-                        using (SQLiteDataReader reader0 = cmd0.ExecuteReader())
-                        {
-                            while (reader0.Read())
-                            {
-                                JishaAll.Add(new JishaList(reader0["A03_BRANCH"].ToString(), reader0["A03_NAME"].ToString()));
-                            }
-                            this.comboBoxBRANCH.DataSource = JishaAll;
-                            this.comboBoxBRANCH.ValueMember = "JBranchNo";
-                            this.comboBoxBRANCH.DisplayMember = "JBranchName";
-                            if (this.textBoxBRANCH.Text.Length > 0 | this.textBoxBRANCH.Text != "")
-                            {
-                                this.comboBoxBRANCH.SelectedValue = this.textBoxCOMPANY.Text;
-                            }
-                            else
-                            {
-                                this.comboBoxBRANCH.SelectedIndex = -1;
-                            }
-                        }
+                        JishaListDisp(cmd0);
                         con.Close();
                     }
 
@@ -566,6 +547,9 @@ namespace L_Note
                 {
                     using (var con = new SQLiteConnection("Data Source=" + db_file))
                     {
+                        con.Open();
+                        JishaListDisp(con.CreateCommand());
+                        con.Close();
                     }
 
                 }
@@ -601,6 +585,31 @@ namespace L_Note
                 MessageBox.Show("権限がありません", "マスタメンテ", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             sw_Bra = 0;
+        }
+
+        // 自社（本社 '00'）一覧
+        private void JishaListDisp(SQLiteCommand cmd0)
+        {
+            List<JishaList> JishaAll = new List<JishaList>();
+            cmd0.CommandText = "SELECT A03_COMPANY,A03_BRANCH,A03_NAME FROM m_jisha WHERE A03_BRANCH = '00';";
+            using (SQLiteDataReader reader0 = cmd0.ExecuteReader())
+            {
+                while (reader0.Read())
+                {
+                    JishaAll.Add(new JishaList(reader0["A03_BRANCH"].ToString(), reader0["A03_NAME"].ToString()));
+                }
+                this.comboBoxBRANCH.DataSource = JishaAll;
+                this.comboBoxBRANCH.ValueMember = "JBranchNo";
+                this.comboBoxBRANCH.DisplayMember = "JBranchName";
+                if (this.textBoxBRANCH.Text.Length > 0 | this.textBoxBRANCH.Text != "")
+                {
+                    this.comboBoxBRANCH.SelectedValue = this.textBoxCOMPANY.Text;
+                }
+                else
+                {
+                    this.comboBoxBRANCH.SelectedIndex = -1;
+                }
+            }
         }
 
         // タグ一覧（終了日を過ぎたタグを除く）
