@@ -30,10 +30,9 @@ namespace L_Note.Tests
             Ui.Get<Button>(f, button).PerformClick();
         }
 
-        // Mono's OK button has no DialogResult: Dialogs would close the box (Cancel).
         void Delete(Form f)
         {
-            d.Then(m => m.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick());
+            d.Press(DialogResult.OK);
             Enter(f, "buttonDEL");
         }
 
@@ -103,7 +102,6 @@ namespace L_Note.Tests
                     Delete(f);
                     Assert.Equal("1,00,東京", Rows(f));
                 });
-                Master("会社", f => { });
                 Assert.Equal(new[] { "東京" }, Items("comboBoxBRANCH"));
             });
         }
