@@ -723,7 +723,7 @@ namespace L_Note
         {
             var data = new byte[attachment.ContentStream.Length];
             attachment.ContentStream.Read(data, 0, (int)attachment.ContentStream.Length);
-            string void_dir = this.mailAttachPath + (Convert.ToString(RSVDATE).Replace("/", "-")).Substring(0, 13) + "\\";
+            string void_dir = this.mailAttachPath + (Convert.ToString(RSVDATE).Replace("/", "-")).Substring(0, 13) + Path.DirectorySeparatorChar;
 
             if (!Directory.Exists(void_dir))
             {
