@@ -81,6 +81,7 @@ namespace L_Note
 							// parameter must be added to SelectCommand. Parameters on cmd are not
 							// used by Fill.
 							sda.SelectCommand.Parameters.AddWithValue("@LOGIN_ID", Key_login_ID);
+							dataTableReceivMail.Clear();
 							sda.Fill(dataTableReceivMail);
 							// Indexes 0 to 10 follow the SELECT column order, so both must change
 							// together.

@@ -415,6 +415,7 @@ namespace L_Note
                     }
                     using (var da = new SQLiteDataAdapter(cmd1.CommandText, con))
                     {
+                        dataTableMail.Clear();
                         da.Fill(dataTableMail);
 
                         for (int cnt = 0; cnt < 11; cnt++)
