@@ -1,7 +1,12 @@
 namespace L_Note
 {
-    public class FormMAILCONF : System.Windows.Forms.Form
+    /// <summary>
+    /// メール送信設定
+    /// </summary>
+    public class FormMAILCONF : FormMailConfBase
     {
-        public string strParam;
+        public FormMAILCONF() : base("メール送信設定", "Host_Send", "Port_Send", "FromID_Send", "FromPWD_Send", "SSL_Send")
+        {
+        }
     }
 }

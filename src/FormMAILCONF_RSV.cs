@@ -1,7 +1,12 @@
 namespace L_Note
 {
-    public class FormMAILCONF_RSV : System.Windows.Forms.Form
+    /// <summary>
+    /// メール受信設定（MailImap が読む）
+    /// </summary>
+    public class FormMAILCONF_RSV : FormMailConfBase
     {
-        public string strParam;
+        public FormMAILCONF_RSV() : base("メール受信設定", "Host_Receiv", "Port_Receiv", "ToID_Receiv", "ToPWD_Receiv", "SSL_Receiv")
+        {
+        }
     }
 }
