@@ -185,6 +185,7 @@ namespace L_Note
                     HolderUpdChk(cmd1.CommandText);
                     using (var da = new SQLiteDataAdapter(cmd1.CommandText, con))
                     {
+                        dataTable.Clear();
                         da.Fill(dataTable);
                         for (int cnt = 0; cnt < items.Length; cnt++)
                         {

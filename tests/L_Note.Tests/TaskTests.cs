@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -154,6 +155,8 @@ namespace L_Note.Tests
                 inquire(() => Ui.Get<NumericUpDown>(main, "numericUpDownPRIORITY").Value = 3, "(表示件数 0件)");
                 inquire(() => Ui.Get<TextBox>(main, "textBoxSUBJECT").Text = "件", "(表示件数 1件)");
                 inquire(() => Ui.Get<RichTextBox>(main, "richTextBoxCONTENT").Text = "議事", "(表示件数 1件)");
+                Click(main, "buttonINQ01_Click");
+                Assert.Equal(1, Ui.Get<DataTable>(main, "dataTable").Rows.Count);
                 Click(main, "buttonClear_Click");
                 Click(main, "buttonINQ01_Click");
                 Assert.Equal("データ検索|検索条件が指定されておりません。", d.Messages.Last());
