@@ -37,12 +37,6 @@ namespace L_Note.Tests
             return f => { Ui.Get<TextBox>(f, "textBoxA_MAN_HOUR").Text = minutes; Ui.Get<Button>(f, "buttonENTRY").PerformClick(); };
         }
 
-        // Mono の OKCancel の OK ボタンは DialogResult が None で、Dialogs の既定では Cancel になる
-        private static void Ok(Form f)
-        {
-            f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
-        }
-
         private static string Totals(FormMain main)
         {
             return Ui.Get<Label>(main, "label1SMANHOUR").Text + "|" + Ui.Get<Label>(main, "label1AMANHOUR").Text + "|" + Ui.Get<Label>(main, "label1sa").Text;
@@ -94,7 +88,7 @@ namespace L_Note.Tests
                     d.Then(f => { Ui.Get<Button>(f, "buttonDELETE").PerformClick(); f.Close(); }).Press(DialogResult.Cancel);
                     Ui.ClickRow(main, "dataGridViewManHour_CellContentClick", 0);
                     Assert.Equal(1, grid.RowCount);
-                    d.Then(f => Ui.Get<Button>(f, "buttonDELETE").PerformClick()).Then(Ok);
+                    d.Then(f => Ui.Get<Button>(f, "buttonDELETE").PerformClick()).Press(DialogResult.OK);
                     Ui.ClickRow(main, "dataGridViewManHour_CellContentClick", 0);
                     Assert.Equal(0, grid.RowCount);
                 }
@@ -119,7 +113,7 @@ namespace L_Note.Tests
                     d.Then(Save("90"));
                     Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
                     Ui.Get<ComboBox>(main, "comboBoxSTATUS").SelectedIndex = 4;
-                    d.Then(Ok);
+                    d.Press(DialogResult.OK);
                     Ui.Call(main, "buttonUPDATE01_Click", null, EventArgs.Empty);
                     ClickTask(main);
                     Assert.True(ViewOnly(d, main, 0) && ViewOnly(d, main, 1));
