@@ -3,6 +3,7 @@
 # Maildir of account user/pass, and aiosmtpd (SMTP, 127.0.0.1:10025) delivering every mail into that Maildir.
 # Usage: scripts/mailservers.sh start|stop   (folder: $L_NOTE_MAIL_DIR, default /tmp/l_note_mail)
 set -e
+export PATH="$PATH:/usr/sbin"
 DIR=${L_NOTE_MAIL_DIR:-/tmp/l_note_mail}
 if [ "$1" = stop ]; then
     [ -f "$DIR/run/master.pid" ] && kill "$(cat "$DIR/run/master.pid")" || true

@@ -175,7 +175,7 @@ namespace L_Note.Tests
                 Assert.Equal(new[] { "参加者|このユーザ「利用者」は既に参加済みです。", "参加者|作業予定工数は数字以外が入力されています。" }, d.Messages.Skip(1));
                 participants.SelectedIndex = 0;
                 Click(main, "buttonNONPARTICIPANT_Click");
-                Assert.Equal(0, participants.Items.Count);
+                Assert.Empty(participants.Items);
 
                 ComboBox status = Ui.Get<ComboBox>(main, "comboBoxSTATUS");
                 DateTimePicker complete = Ui.Get<DateTimePicker>(main, "dateTimePickerCompleteDate");
