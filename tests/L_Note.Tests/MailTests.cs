@@ -29,10 +29,7 @@ namespace L_Note.Tests
                 File.WriteAllText(Maildir + "new/" + Guid.NewGuid().ToString("N"), mails[i]);
             }
             FormMain main = Ui.Login("admin", "admin", d);
-            Ui.Call(main, "buttonADD01_Click", null, EventArgs.Empty);
-            Ui.Get<ComboBox>(main, "comboBoxTAG").SelectedIndex = 0;
-            Ui.Get<TextBox>(main, "textBoxSUBJECT").Text = "メール";
-            Ui.Call(main, "buttonADD01_Click", null, EventArgs.Empty);
+            Ui.AddTask(main, "メール");
             Ui.ClickRow(main, "dataGridViewTASK_CellContentClick", 0);
             foreach (string[] conf in new[] { new[] { "buttonMAILCONF_Click", smtpPort, "user@localhost", "" }, new[] { "button1_Click", "10143", "user", pwd } })
             {

@@ -8,23 +8,16 @@ namespace L_Note.Tests
     public class ManHourTests
     {
         // admin（予定 60 分）と user1 が参加する 9:00～18:00 のタスクを追加して表示する
-        private static FormMain Task(Dialogs d)
+        private static void Task(FormMain main)
         {
-            FormMain main = Ui.Login("admin", "admin", d);
-            Ui.Call(main, "buttonADD01_Click", null, EventArgs.Empty);
-            Ui.Get<ComboBox>(main, "comboBoxTAG").SelectedIndex = 0;
-            Ui.Get<TextBox>(main, "textBoxSUBJECT").Text = "工数";
-            Ui.Get<NumericUpDown>(main, "numericUpDownSTIME_HH").Value = 9;
-            Ui.Get<NumericUpDown>(main, "numericUpDownETIME_HH").Value = 18;
-            foreach (string id in new[] { "admin", "user1" })
+            Ui.AddTask(main, "工数", () =>
             {
-                Ui.Get<ComboBox>(main, "comboBoxUSER").SelectedValue = id;
-                Ui.Get<TextBox>(main, "textBoxSMANHOUR").Text = "60";
-                Ui.Call(main, "buttonPARTICIPANT_Click", null, EventArgs.Empty);
-            }
-            Ui.Call(main, "buttonADD01_Click", null, EventArgs.Empty);
+                Ui.Get<NumericUpDown>(main, "numericUpDownSTIME_HH").Value = 9;
+                Ui.Get<NumericUpDown>(main, "numericUpDownETIME_HH").Value = 18;
+                Ui.AddParticipant(main, "admin", "60");
+                Ui.AddParticipant(main, "user1", "60");
+            });
             ClickTask(main);
-            return main;
         }
 
         private static void ClickTask(FormMain main)
@@ -53,97 +46,85 @@ namespace L_Note.Tests
         [Fact]
         public void AddListsRecordWithTaskTimesAndTotals()
         {
-            Ui.Run(dir =>
+            Ui.RunMain("admin", (main, d, dir) =>
             {
-                using (var d = new Dialogs())
-                {
-                    FormMain main = Task(d);
-                    d.Then(Save("90"));
-                    Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
-                    DataGridViewRow row = Ui.Get<DataGridView>(main, "dataGridViewManHour").Rows[0];
-                    Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), row.Cells[0].Value);
-                    Assert.Equal("09:00～18:00", row.Cells[2].Value);
-                    Assert.Equal("予定工数計 60分|実工数計　 90分|差　30分", Totals(main));
-                }
+                Task(main);
+                d.Then(Save("90"));
+                Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
+                DataGridViewRow row = Ui.Get<DataGridView>(main, "dataGridViewManHour").Rows[0];
+                Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), row.Cells[0].Value);
+                Assert.Equal("09:00～18:00", row.Cells[2].Value);
+                Assert.Equal("予定工数計 60分|実工数計　 90分|差　30分", Totals(main));
             });
         }
 
         [Fact]
         public void EditChangesMinutesAndDeleteAsksFirst()
         {
-            Ui.Run(dir =>
+            Ui.RunMain("admin", (main, d, dir) =>
             {
-                using (var d = new Dialogs())
-                {
-                    FormMain main = Task(d);
-                    DataGridView grid = Ui.Get<DataGridView>(main, "dataGridViewManHour");
-                    d.Then(Save("90"));
-                    Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
-                    string shown = null;
-                    d.Then(f => { shown = Ui.Get<TextBox>(f, "textBoxA_MAN_HOUR").Text; Save("120")(f); });
-                    Ui.ClickRow(main, "dataGridViewManHour_CellContentClick", 0);
-                    Assert.Equal("90", shown);
-                    Assert.Equal("予定工数計 60分|実工数計　 120分|差　60分", Totals(main));
+                Task(main);
+                DataGridView grid = Ui.Get<DataGridView>(main, "dataGridViewManHour");
+                d.Then(Save("90"));
+                Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
+                string shown = null;
+                d.Then(f => { shown = Ui.Get<TextBox>(f, "textBoxA_MAN_HOUR").Text; Save("120")(f); });
+                Ui.ClickRow(main, "dataGridViewManHour_CellContentClick", 0);
+                Assert.Equal("90", shown);
+                Assert.Equal("予定工数計 60分|実工数計　 120分|差　60分", Totals(main));
 
-                    d.Then(f => { Ui.Get<Button>(f, "buttonDELETE").PerformClick(); f.Close(); }).Press(DialogResult.Cancel);
-                    Ui.ClickRow(main, "dataGridViewManHour_CellContentClick", 0);
-                    Assert.Equal(1, grid.RowCount);
-                    d.Then(f => Ui.Get<Button>(f, "buttonDELETE").PerformClick()).Press(DialogResult.OK);
-                    Ui.ClickRow(main, "dataGridViewManHour_CellContentClick", 0);
-                    Assert.Equal(0, grid.RowCount);
-                }
+                d.Then(f => { Ui.Get<Button>(f, "buttonDELETE").PerformClick(); f.Close(); }).Press(DialogResult.Cancel);
+                Ui.ClickRow(main, "dataGridViewManHour_CellContentClick", 0);
+                Assert.Equal(1, grid.RowCount);
+                d.Then(f => Ui.Get<Button>(f, "buttonDELETE").PerformClick()).Press(DialogResult.OK);
+                Ui.ClickRow(main, "dataGridViewManHour_CellContentClick", 0);
+                Assert.Equal(0, grid.RowCount);
             });
         }
 
         [Fact]
         public void OtherUsersRecordAndCompletedTasksRecordsAreViewOnly()
         {
-            Ui.Run(dir =>
+            Ui.RunMain("admin", (main, d, dir) =>
             {
-                using (var d = new Dialogs())
-                {
-                    FormMain main = Task(d);
-                    FormMain main1 = Ui.Login("user1", "user1", d);
-                    ClickTask(main1);
-                    d.Then(Save("30"));
-                    Ui.Call(main1, "buttonMHAdd_Click", null, EventArgs.Empty);
-                    ClickTask(main);
-                    Assert.True(ViewOnly(d, main, 0));
+                Task(main);
+                FormMain main1 = Ui.Login("user1", "user1", d);
+                ClickTask(main1);
+                d.Then(Save("30"));
+                Ui.Call(main1, "buttonMHAdd_Click", null, EventArgs.Empty);
+                ClickTask(main);
+                Assert.True(ViewOnly(d, main, 0));
 
-                    d.Then(Save("90"));
-                    Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
-                    Ui.Get<ComboBox>(main, "comboBoxSTATUS").SelectedIndex = 4;
-                    d.Press(DialogResult.OK);
-                    Ui.Call(main, "buttonUPDATE01_Click", null, EventArgs.Empty);
-                    ClickTask(main);
-                    Assert.True(ViewOnly(d, main, 0) && ViewOnly(d, main, 1));
-                    Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
-                    Assert.Contains("作業工数実績|作業状況が完了になっています。", d.Messages);
-                }
+                d.Then(Save("90"));
+                Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
+                Ui.Get<ComboBox>(main, "comboBoxSTATUS").SelectedIndex = 4;
+                d.Press(DialogResult.OK);
+                Ui.Call(main, "buttonUPDATE01_Click", null, EventArgs.Empty);
+                ClickTask(main);
+                Assert.True(ViewOnly(d, main, 0) && ViewOnly(d, main, 1));
+                Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
+                Assert.Contains("作業工数実績|作業状況が完了になっています。", d.Messages);
             });
         }
 
         [Fact]
         public void EndBeforeStartIsRefused()
         {
-            Ui.Run(dir =>
+            Ui.RunMain("admin", (main, d, dir) =>
             {
-                using (var d = new Dialogs())
+                Task(main);
+                d.Then(f =>
                 {
-                    FormMain main = Task(d);
-                    d.Then(f =>
-                    {
-                        Ui.Get<DateTimePicker>(f, "dateTimePickerEND_WORKING").Value = DateTime.Today.AddHours(8);
-                        Save("90")(f);
-                        Ui.Get<DateTimePicker>(f, "dateTimePickerEND_WORK").Value = DateTime.Today.AddHours(8);
-                        Save("90")(f);
-                        f.Close();
-                    });
-                    Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
-                    Assert.Equal(0, Ui.Get<DataGridView>(main, "dataGridViewManHour").RowCount);
-                    Assert.Contains("作業工数実績|就業時間の終了が開始より前になっています。", d.Messages);
-                    Assert.Contains("作業工数実績|就労時間の終了が開始より前になっています。", d.Messages);
-                }
+                    Ui.Get<DateTimePicker>(f, "dateTimePickerEND_WORKING").Value = DateTime.Today.AddHours(8);
+                    Save("90")(f);
+                    Ui.Get<DateTimePicker>(f, "dateTimePickerEND_WORK").Value = DateTime.Today.AddHours(8);
+                    Save("90")(f);
+                    f.Close();
+                });
+                Ui.Call(main, "buttonMHAdd_Click", null, EventArgs.Empty);
+                Assert.Equal(0, Ui.Get<DataGridView>(main, "dataGridViewManHour").RowCount);
+                Assert.Contains("作業工数実績|就業時間の終了が開始より前になっています。", d.Messages);
+                Assert.Contains("作業工数実績|就労時間の終了が開始より前になっています。", d.Messages);
             });
         }
     }

@@ -117,10 +117,7 @@ namespace L_Note.Tests
                     CloseTag(f, 1, -1);
                 });
                 Assert.Equal(new[] { "特", "他", "新" }, Items("comboBoxTAG"));
-                Ui.Call(main, "buttonADD01_Click", null, EventArgs.Empty);
-                Ui.Get<TextBox>(main, "textBoxSUBJECT").Text = "見積";
-                Ui.Get<ComboBox>(main, "comboBoxTAG").SelectedIndex = 2;
-                Ui.Call(main, "buttonADD01_Click", null, EventArgs.Empty);
+                Ui.AddTask(main, "見積", () => Ui.Get<ComboBox>(main, "comboBoxTAG").SelectedIndex = 2);
                 Assert.Equal("新", Ui.Get<DataGridView>(main, "dataGridViewTASK").Rows[0].Cells["A07_NAME"].Value);
             });
         }

@@ -14,23 +14,6 @@ namespace L_Note.Tests
             Ui.Call(main, handler, null, EventArgs.Empty);
         }
 
-        /// <summary>追加 twice, as a user does: open the detail area, fill it, save.</summary>
-        private static void AddTask(FormMain main, string subject, Action fill = null)
-        {
-            Click(main, "buttonADD01_Click");
-            Ui.Get<ComboBox>(main, "comboBoxTAG").SelectedIndex = 0;
-            Ui.Get<TextBox>(main, "textBoxSUBJECT").Text = subject;
-            fill?.Invoke();
-            Click(main, "buttonADD01_Click");
-        }
-
-        private static void AddParticipant(FormMain main, string id, string minutes)
-        {
-            Ui.Get<ComboBox>(main, "comboBoxUSER").SelectedValue = id;
-            Ui.Get<TextBox>(main, "textBoxSMANHOUR").Text = minutes;
-            Click(main, "buttonPARTICIPANT_Click");
-        }
-
         private static string Count(FormMain main)
         {
             return Ui.Get<Label>(main, "labelINQTY").Text;
@@ -57,11 +40,11 @@ namespace L_Note.Tests
         {
             Ui.RunMain("admin", (main, d, dir) =>
             {
-                AddTask(main, "一件目");
-                AddTask(main, "会議", () =>
+                Ui.AddTask(main, "一件目");
+                Ui.AddTask(main, "会議", () =>
                 {
                     Assert.Equal(780, main.Height);
-                    AddParticipant(main, "user1", "30");
+                    Ui.AddParticipant(main, "user1", "30");
                 });
                 Assert.Empty(d.Messages.Skip(1));
                 Assert.Equal("(表示件数 2件)", Count(main));
@@ -97,7 +80,7 @@ namespace L_Note.Tests
         {
             Ui.RunMain("admin", (main, d, dir) =>
             {
-                AddTask(main, "旧件名", () => AddParticipant(main, "user1", "30"));
+                Ui.AddTask(main, "旧件名", () => Ui.AddParticipant(main, "user1", "30"));
                 ListBox participants = Ui.Get<ListBox>(main, "listBoxPARTICIPANT");
                 Ui.ClickRow(main, "dataGridViewTASK_CellContentClick", 0);
                 Assert.Equal("旧件名", Ui.Get<TextBox>(main, "textBoxSUBJECT").Text);
@@ -106,7 +89,7 @@ namespace L_Note.Tests
                 string no = Ui.Get<TextBox>(main, "textBox1").Text;
                 Ui.Get<TextBox>(main, "textBoxSUBJECT").Text = "新件名";
                 participants.Items.Clear();
-                AddParticipant(main, "admin", "45");
+                Ui.AddParticipant(main, "admin", "45");
                 d.Press(DialogResult.Cancel);
                 Click(main, "buttonUPDATE01_Click");
                 Assert.Equal("旧件名", Ui.Sql("SELECT B01_SUBJECT FROM t_task"));
@@ -132,14 +115,14 @@ namespace L_Note.Tests
             Ui.RunMain("admin", (main, d, dir) =>
             {
                 ComboBox status = Ui.Get<ComboBox>(main, "comboBoxSTATUS");
-                AddTask(main, "東京の会議", () =>
+                Ui.AddTask(main, "東京の会議", () =>
                 {
                     Ui.Get<TextBox>(main, "textBoxPLACE").Text = "東京";
                     Ui.Get<NumericUpDown>(main, "numericUpDownPRIORITY").Value = 2;
                     Ui.Get<RichTextBox>(main, "richTextBoxCONTENT").Text = "議事録";
                     status.SelectedIndex = 2;
                 });
-                AddTask(main, "別件", () => Ui.Get<ComboBox>(main, "comboBoxTAG").SelectedIndex = 1);
+                Ui.AddTask(main, "別件", () => Ui.Get<ComboBox>(main, "comboBoxTAG").SelectedIndex = 1);
                 Action<Action, string> inquire = (set, expected) =>
                 {
                     Click(main, "buttonClear_Click");
@@ -169,9 +152,9 @@ namespace L_Note.Tests
             Ui.RunMain("admin", (main, d, dir) =>
             {
                 ListBox participants = Ui.Get<ListBox>(main, "listBoxPARTICIPANT");
-                AddParticipant(main, "user1", "60");
-                AddParticipant(main, "user1", "10");
-                AddParticipant(main, "admin", "abc");
+                Ui.AddParticipant(main, "user1", "60");
+                Ui.AddParticipant(main, "user1", "10");
+                Ui.AddParticipant(main, "admin", "abc");
                 Assert.Equal(new[] { "参加者|このユーザ「利用者」は既に参加済みです。", "参加者|作業予定工数は数字以外が入力されています。" }, d.Messages.Skip(1));
                 participants.SelectedIndex = 0;
                 Click(main, "buttonNONPARTICIPANT_Click");
@@ -198,7 +181,7 @@ namespace L_Note.Tests
                 File.WriteAllText(dropped, "y");
                 Label holder = Ui.Get<Label>(main, "labelHOLDER");
                 ListBox files = Ui.Get<ListBox>(main, "listBoxHOLDER");
-                AddTask(main, "書庫", () =>
+                Ui.AddTask(main, "書庫", () =>
                 {
                     Ui.Get<FolderBrowserDialog>(main, "folderBrowserDialog1").SelectedPath = folder;
                     d.Press(DialogResult.OK);

@@ -83,6 +83,23 @@ namespace L_Note.Tests
             }
         }
 
+        /// <summary>追加 twice, as a user does: open the detail area, fill it (first tag, subject), save.</summary>
+        public static void AddTask(FormMain main, string subject, Action fill = null)
+        {
+            Call(main, "buttonADD01_Click", null, EventArgs.Empty);
+            Get<ComboBox>(main, "comboBoxTAG").SelectedIndex = 0;
+            Get<TextBox>(main, "textBoxSUBJECT").Text = subject;
+            fill?.Invoke();
+            Call(main, "buttonADD01_Click", null, EventArgs.Empty);
+        }
+
+        public static void AddParticipant(FormMain main, string id, string minutes)
+        {
+            Get<ComboBox>(main, "comboBoxUSER").SelectedValue = id;
+            Get<TextBox>(main, "textBoxSMANHOUR").Text = minutes;
+            Call(main, "buttonPARTICIPANT_Click", null, EventArgs.Empty);
+        }
+
         public static T Get<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, All).GetValue(o);
