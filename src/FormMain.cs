@@ -58,9 +58,9 @@ namespace L_Note
                             if (intpr > 0)
                             {
                                 cmd1.CommandText = cmd1.CommandText + ", " + reader0["A05_NAME"].ToString();
-                                if (reader0["A05_ITEM_SORT"].ToString().Length != 0 | reader0["A05_ITEM_SORT"].ToString() != null)
+                                if (reader0["A05_ITEM_SORT"].ToString().Length != 0)
                                 {
-                                    strSortCls = strSortCls + ", " + reader0["A05_NAME"].ToString() + " " + reader0["A05_ITEM_SORT"].ToString();
+                                    strSortCls = strSortCls + (strSortCls == " ORDER by " ? "" : ", ") + reader0["A05_NAME"].ToString() + " " + reader0["A05_ITEM_SORT"].ToString();
                                 }
                             }
                             else

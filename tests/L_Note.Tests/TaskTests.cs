@@ -110,6 +110,23 @@ namespace L_Note.Tests
         }
 
         [Fact]
+        public void ListSortsByTheConfiguredColumnsWhenTheFirstHasNoOrder()
+        {
+            Ui.RunMain("admin", (main, d, dir) =>
+            {
+                Ui.AddTask(main, "明日", () =>
+                {
+                    Ui.Get<DateTimePicker>(main, "dateTimePickerEDATE").Value = DateTime.Today.AddDays(1);
+                    Ui.Get<DateTimePicker>(main, "dateTimePickerSDATE").Value = DateTime.Today.AddDays(1);
+                });
+                Ui.AddTask(main, "今日");
+                Ui.Sql("UPDATE m_code_name SET A05_ITEM_SORT = CASE A05_CONSECUTIVE WHEN 2 THEN 'DESC' ELSE '' END WHERE A05_CLASS = 'ITEM_NAME'");
+                Click(main, "buttonClear_Click");
+                Assert.Equal(new[] { "明日", "今日" }, Ui.Get<DataGridView>(main, "dataGridViewTASK").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["B01_SUBJECT"].Value));
+            });
+        }
+
+        [Fact]
         public void InquiryFiltersByEachCriterionAndNeedsOne()
         {
             Ui.RunMain("admin", (main, d, dir) =>
