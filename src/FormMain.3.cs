@@ -724,13 +724,13 @@ namespace L_Note
         {
             var data = new byte[attachment.ContentStream.Length];
             attachment.ContentStream.Read(data, 0, (int)attachment.ContentStream.Length);
-            string void_dir = this.mailAttachPath + (Convert.ToString(RSVDATE).Replace("/", "-")).Substring(0, 13) + Path.DirectorySeparatorChar;
+            string void_dir = this.mailAttachPath + RSVDATE.ToString("yyyy-MM-dd HH") + Path.DirectorySeparatorChar;
 
             if (!Directory.Exists(void_dir))
             {
                 Directory.CreateDirectory(void_dir);
             }
-            string file = void_dir + attachment.Name;
+            string file = void_dir + Path.GetFileName(attachment.Name);
             System.IO.BinaryWriter writer = new System.IO.BinaryWriter(
                 new System.IO.FileStream(file, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None));
             writer.Write(data);

@@ -53,13 +53,15 @@ namespace L_Note.Tests
                 {
                     Start(d, "10025", "pass", string.Format(Mail, "Plain", "10:00:00") + "\r\nbody\r\n",
                         string.Format(Mail, "Attached", "11:00:00") + "Content-Type: multipart/mixed; boundary=b\r\n\r\n--b\r\n\r\nbody\r\n"
-                        + "--b\r\nContent-Disposition: attachment; filename=a.txt\r\n\r\nhello\r\n--b--\r\n").Close();
+                        + "--b\r\nContent-Disposition: attachment; filename=docs/a.txt\r\n\r\nhello\r\n--b--\r\n").Close();
                     FormMain main = Ui.Login("admin", "admin", d);
                     Assert.Contains("メール受信処理|メール自動受信開始します ", d.Messages);
                     DataGridViewRow[] rows = Ui.Get<DataGridView>(main, "dataGridViewReceivMail").Rows.Cast<DataGridViewRow>().ToArray();
                     Assert.Equal(new[] { Color.LightGray, Color.LightGray }, rows.Select(r => r.DefaultCellStyle.BackColor));
                     Assert.Equal("(新規受信メール件数 2件)", Ui.Get<Label>(main, "labelNewRMail").Text);
-                    Assert.Equal("hello", File.ReadAllText(rows.Select(r => r.Cells["B04_ATTACH"].Value.ToString()).Single(a => a != "")));
+                    string attach = rows.Select(r => r.Cells["B04_ATTACH"].Value.ToString()).Single(a => a != "");
+                    Assert.Equal("hello", File.ReadAllText(attach));
+                    Assert.Equal(Path.Combine(dir, "mail_attach"), Path.GetDirectoryName(Path.GetDirectoryName(attach)));
                     Assert.All(Directory.GetFiles(Maildir + "cur"), file => Assert.EndsWith(",S", file));
                     main.Close();
                     main = Ui.Login("admin", "admin", d);
