@@ -215,8 +215,11 @@ namespace L_Note
                                                                          MessageBoxIcon.Information);
                 }
             }
-            // This returns true once validation has passed, whatever AddRecod or DispRecod
-            // returned.
+            else
+            {
+                return false;
+            }
+            // Once the task is saved this returns true, whatever DispRecod returned.
             return true;
         }
         /// <summary>
@@ -460,10 +463,9 @@ namespace L_Note
                 }
                 catch (Exception er)
                 {
-                    // After an error the method still goes on to redisplay the list and returns
-                    // true.
                     MessageBox.Show("既に登録されていると思われます。詳しくは右記メッセージをお読みください " + er.Message, "DB作成", MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
+                    return false;
                 }
             }
 

@@ -366,6 +366,8 @@ namespace L_Note
                 catch (Exception e0)
                 {
                     Console.WriteLine(e0.Message);
+                    MessageBox.Show("読み取りエラーです。詳しくは右記メッセージをお読みください " + e0.Message, "TASK詳細表示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return;
                 }
                 
             }
