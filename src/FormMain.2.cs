@@ -662,7 +662,7 @@ namespace L_Note
         /// <summary>
         /// コントロールへのファイルのドロップ
         /// </summary>
-        private void listBoxHOLDER_DragEnter(object sender, DragEventArgs e)
+        private void listBoxHOLDER_DragDrop(object sender, DragEventArgs e)
         {
             // 保存先の存在チェック
             if (labelHOLDER.Text.Length == 0 | labelHOLDER.Text == "" | labelHOLDER.Text == "参照先フォルダー名")

@@ -210,7 +210,8 @@ namespace L_Note
             this.listBoxHOLDER.SetBounds(600, 438, 474, 122);
             this.listBoxHOLDER.AllowDrop = true;
             this.listBoxHOLDER.DoubleClick += new System.EventHandler(this.listBoxHOLDER_DoubleClick);
-            this.listBoxHOLDER.DragEnter += new System.Windows.Forms.DragEventHandler(this.listBoxHOLDER_DragEnter);
+            this.listBoxHOLDER.DragEnter += (s, e) => e.Effect = System.Windows.Forms.DragDropEffects.Copy;
+            this.listBoxHOLDER.DragDrop += new System.Windows.Forms.DragEventHandler(this.listBoxHOLDER_DragDrop);
             //
             // 送信メール
             //

@@ -214,7 +214,7 @@ namespace L_Note.Tests
                     Click(main, "buttonATTACHDEL_Click");
                     Assert.False(File.Exists(Path.Combine(folder, "old.txt")));
                     var data = new DataObject(DataFormats.FileDrop, new[] { dropped });
-                    Ui.Call(main, "listBoxHOLDER_DragEnter", null, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                    Ui.Call(files, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                     Assert.Contains(dropped, files.Items.Cast<string>());
                 });
                 Assert.True(File.Exists(Path.Combine(folder, "dropped.txt")));
