@@ -318,7 +318,7 @@ namespace L_Note
                                 foreach (string dir in System.IO.Directory.GetDirectories(wAttach_File))
                                 {
                                     wWrite_Clock = System.IO.File.GetLastWriteTime(dir).ToString();
-                                    if (wWrite_Clock.CompareTo(wUpd_Clock) > 0)
+                                    if (wUpd_Clock == null || DateTime.Parse(wWrite_Clock) > DateTime.Parse(wUpd_Clock))
                                     {
                                         wUpd_Clock = wWrite_Clock;
                                     }
@@ -328,7 +328,7 @@ namespace L_Note
                                 foreach (var file in System.IO.Directory.GetFiles(wAttach_File))
                                 {
                                     wWrite_Clock = System.IO.File.GetLastWriteTime(file).ToString();
-                                    if (wWrite_Clock.CompareTo(wUpd_Clock) > 0)
+                                    if (wUpd_Clock == null || DateTime.Parse(wWrite_Clock) > DateTime.Parse(wUpd_Clock))
                                     {
                                         wUpd_Clock = wWrite_Clock;
                                     }
@@ -337,7 +337,7 @@ namespace L_Note
                             //更新日が更新されている場合（ファイル変更を更新時にしたたtimestampを更新する）
                             if (wUpd_Clock != null)
                             {
-                                if (wUpd_Clock.Replace("/", "-").CompareTo(dr["B01_UTIMESTAMP"].ToString()) > 0)
+                                if (DateTime.Parse(wUpd_Clock) > DateTime.Parse(dr["B01_UTIMESTAMP"].ToString()))
                                 {
                                     cmd_upd.CommandText = "UPDATE t_task SET B01_UTIMESTAMP = @B01_UTIMESTAMP WHERE B01_NO = @B01_NO;";
                                     cmd_upd.Parameters.Clear();
@@ -659,7 +659,7 @@ namespace L_Note
                         string attach = null;
                         foreach (Attachment attachment in message.Attachments)
                         {
-                            attach = this.SaveMailAttachment(attachment, ISSU_RESV_DATE);   
+                            attach = (attach == null ? "" : attach + ";") + this.SaveMailAttachment(attachment, ISSU_RESV_DATE);
                         }
 
 
