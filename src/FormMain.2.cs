@@ -600,6 +600,7 @@ namespace L_Note
                 {
                     DataGridMailList(Int64.Parse(this.textBox1.Text));
                 }
+                frmIout.Dispose();                                                  // メモリ解放
             }
             else
             {
@@ -630,6 +631,7 @@ namespace L_Note
                     {
                         DataGridMailList(Int64.Parse(this.textBox1.Text));
                     }
+                    frmIout.Dispose();                                              // メモリ解放
                 }
                 else
                 {

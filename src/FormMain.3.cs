@@ -459,6 +459,7 @@ namespace L_Note
         {
             Form_license f_license = new Form_license();
             f_license.ShowDialog();
+            f_license.Dispose();
         }
 
         private void ドキュメントToolStripMenuItem_Click(object sender, EventArgs e)
@@ -475,6 +476,7 @@ namespace L_Note
         {
             Form_shareHolder f_shareHolder = new Form_shareHolder();
             f_shareHolder.ShowDialog();
+            f_shareHolder.Dispose();
             
             if (System.Windows.Forms.MessageBox.Show("再ログインをいたします。よろしいですか？", "共有フォルダ設置", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Cancel)
             {

@@ -205,6 +205,7 @@ namespace L_Note
 			frmMAILDETAILDISP.strIssu_resv_date = dgvr.Cells["B04_ISSU_RESV_DATE"].Value.ToString();
 
 			frmMAILDETAILDISP.ShowDialog();
+			frmMAILDETAILDISP.Dispose();
 
 			// Reload only when a task is selected.
 			if (textBox1.Text.Length != 0)
@@ -579,6 +580,7 @@ namespace L_Note
 			}
 
 			frmMANHOUR.ShowDialog();
+			frmMANHOUR.Dispose();
 
 			if (textBox1.Text.Length != 0)
 			{
@@ -619,6 +621,7 @@ namespace L_Note
 			frmMANHOUR.intEndTime = Int32.Parse(numericUpDownETIME_HH.Value.ToString("00") + numericUpDownETIME_MM.Value.ToString("00"));
 
 			frmMANHOUR.ShowDialog();
+			frmMANHOUR.Dispose();
 
 			if (textBox1.Text.Length != 0)
 			{

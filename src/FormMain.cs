@@ -496,6 +496,7 @@ namespace L_Note
             if(key_login_Level3 == 1) { 
                 Form_company MASTER_REF = new Form_company();
                 MASTER_REF.ShowDialog();
+                MASTER_REF.Dispose();
                 this.textBoxCOMPANY.Text = null;
                 this.textBoxBRANCH.Text = null;
                 try
@@ -547,6 +548,7 @@ namespace L_Note
             {
                 Form_jisha MASTER_REF = new Form_jisha();
                 MASTER_REF.ShowDialog();
+                MASTER_REF.Dispose();
                 try
                 {
                     using (var con = new SQLiteConnection("Data Source=" + db_file))
@@ -575,6 +577,7 @@ namespace L_Note
             {
                 Form_tag MASTER_REF = new Form_tag();
                 MASTER_REF.ShowDialog();
+                MASTER_REF.Dispose();
                 try
                 {
                     TagListDisp();
